@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelConfigList : MonoBehaviour {
+
+	public LevelConfig[] configList;
+}

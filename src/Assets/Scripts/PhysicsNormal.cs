@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class PhysicsNormal : MonoBehaviour {
+	
+	private static RaycastHit2D[] array;
+	public static Vector3 lastContactPoint;
+	public static Vector3 lastNormal;
+
+	private static Vector2 pointTo;
+	public static Vector2 GetNormal(Vector2 from, Transform to)
+	{
+		if(array == null)
+			array = new RaycastHit2D[10];
+
+		int found = Physics2D.LinecastNonAlloc(from, to.position, array);
+		for(int i = 0; i < found; i++)
+		{
+			if(array[i].collider.gameObject == to.gameObject)
+			{
+				lastContactPoint = array[i].point;
+				lastNormal = array[i].normal;
+				return array[i].normal;
+			}
+		}
+
+		return (Vector2)to.position - from;
+	}
+
+	public static Vector2 GetContactPointBasedOnNormal(Vector2 from, Transform to, Vector2 normalVal)
+	{
+		if(array == null)
+			array = new RaycastHit2D[10];
+
+		if(normalVal.x == 0)
+		{
+			pointTo.x = from.x;
+			pointTo.y = to.position.y;
+		}
+		else
+		{
+			pointTo.x = to.position.x;
+			pointTo.y = from.y;
+		}
+
+		int found = Physics2D.LinecastNonAlloc(from, pointTo, array);
+		for(int i = 0; i < found; i++)
+		{
+			if(array[i].collider.gameObject == to.gameObject)
+			{
+				return lastContactPoint;
+			}
+		}
+
+		return (Vector2)to.position - from;
+	}
+}

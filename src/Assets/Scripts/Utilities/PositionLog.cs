@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PositionLog : MonoBehaviour {
+
+	void Update(){
+		Debug.Log(transform.localPosition + " " + name);
+	}
+}

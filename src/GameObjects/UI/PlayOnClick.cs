@@ -1,0 +1,7 @@
+public class PlayOnClick : UnityEngine.MonoBehaviour {
+
+    public void PlayClickSound()
+    {
+        SoundManager.manager.PlaySound(AudioEvent.Click);
+    }
+}
