@@ -1,0 +1,5 @@
+public enum BoundSide {
+	Left,
+	Right,
+	Top
+}

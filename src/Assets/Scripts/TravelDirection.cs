@@ -1,0 +1,6 @@
+//which side of a portal the player may come out of
+public enum TravelDirection {
+	Forward,
+	Backward,
+	Both
+}

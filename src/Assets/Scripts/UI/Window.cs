@@ -1,0 +1,11 @@
+public enum Window {
+	None,
+	MainMenu,
+	GameScreen,
+	PauseMenu,
+	EndLevel,
+	HighScores,
+	Options,
+	Tutorial,
+	Help
+}
