@@ -83,7 +83,7 @@ public class SceneBounds : MonoBehaviour
 	{
 		if(player.position.y>=mTrans.position.y)
 		{
-			if(player.rigidbody2D.velocity.y<0)
+			if(player.rigidbody2D.velocity.y>0)
 			{
 				newVelocity.y=-player.rigidbody2D.velocity.y;
 				newVelocity.x=player.rigidbody2D.velocity.x;
