@@ -156,10 +156,8 @@ namespace UnityEngine
 
 	public enum CameraClearFlags
 	{
-		Skybox,
 		SolidColor,
-		Depth,
-		Nothing
+		Depth
 	}
 
 	//orthographic, looking along z

@@ -29,7 +29,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !Same(o, null); }
 		public override bool Equals(object o) { return Same(this, o as Object); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		//takes effect at the end of the frame
 		public static void Destroy(Object obj)
@@ -85,7 +84,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return mTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool live { get { return !destroyed && !prefab && activeInHierarchy; } }

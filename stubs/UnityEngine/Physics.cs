@@ -302,7 +302,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -338,7 +337,6 @@ namespace UnityEngine
 				{
 					nearest = enter;
 					hit.collider = box;
-					hit.point = ray.origin + ray.direction * enter;
 				}
 			}
 			return hit.collider != null;

@@ -27,7 +27,7 @@ public class DragAndLaunch : MonoBehaviour {
 	private void Update()
 	{
 		//only aim on the game screen
-		if(UIManager.manager.CurrentWindow!=Window.GameScreen || TimeManager.manager.GamePaused)
+		if(UIManager.manager.CurrentWindow!=Window.GameScreen)
 			return;
 
 		//a press on the player while it touches ground or a wall starts aiming
