@@ -8,7 +8,7 @@ public class DragAndLaunch : MonoBehaviour {
 	public Transform playerModel;//the player's visual child
 	public float maxVelocity = 20;//the strongest launch
 	public float dragScale = 4;//launch velocity for each world unit dragged
-	public float pathDrag = .25f;//velocity the predicted path loses at each bounce
+	public float pathDrag = .5f;//velocity the predicted path loses at each bounce, as a bouncy floor does
 
 	private List<Collider2D> contacts;//grounds and walls the player touches
 	private Vector3 pressPoint;//where the drag started
