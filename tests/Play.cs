@@ -29,10 +29,7 @@ public abstract class Play : IDisposable
 	//runs the start's commands and returns what they printed
 	protected string Run(params string[] lines)
 	{
-		int from = output.GetStringBuilder().Length;
-		foreach(string line in lines)
-			Commands.Run(line);
-		string said = output.ToString().Substring(from);
+		string said = Said(() => { foreach(string line in lines) Commands.Run(line); });
 		Assert.DoesNotContain("Exception", said);
 		return said;
 	}

@@ -112,6 +112,11 @@ namespace UnityEngine
 			return LocalPoints().Select(p => (Vector2)transform.TransformPoint(p)).ToArray();
 		}
 
+		private static Vector2 Middle(Vector2[] p)
+		{
+			return p.Aggregate(Vector2.zero, (s, q) => s + q) / p.Length;
+		}
+
 		private static Vector2 Outward(Vector2 a, Vector2 b, Vector2 middle)
 		{
 			Vector2 n = new Vector2(b.y - a.y, a.x - b.x).normalized;
@@ -121,7 +126,7 @@ namespace UnityEngine
 		internal override float Depth(Vector2 center, float radius, out Vector2 normal)
 		{
 			Vector2[] p = Extent();
-			Vector2 middle = p.Aggregate(Vector2.zero, (s, q) => s + q) / p.Length;
+			Vector2 middle = Middle(p);
 			bool inside = true;
 			float best = float.MaxValue;
 			normal = Vector2.up;
@@ -158,7 +163,7 @@ namespace UnityEngine
 			if(Depth(from, 0, out gap) >= 0)
 				return true;
 			Vector2[] p = Extent();
-			Vector2 middle = p.Aggregate(Vector2.zero, (s, q) => s + q) / p.Length;
+			Vector2 middle = Middle(p);
 			bool hit = false;
 			fraction = float.MaxValue;
 			for(int i = 0; i < p.Length; i++)
@@ -210,7 +215,7 @@ namespace UnityEngine
 
 		private static List<Collider2D> Live()
 		{
-			return Engine.Live<Collider2D>().Where(c => c.enabled).ToList();
+			return Engine.Live<Collider2D>().Where(c => c.live).ToList();
 		}
 
 		//moves the bodies, pushes them out of what they hit and sends the trigger and collision messages
