@@ -10,5 +10,6 @@ public static class Program
 		string line;
 		while(!Engine.quit && (line = Console.ReadLine()) != null)
 			Commands.Run(line);
+		PlayerPrefs.Save();//the end of the input closes the game's window
 	}
 }

@@ -234,10 +234,11 @@ public class JobTests : Play
 		Assert.True(QuitConfirm.Showing);
 		Run("click quitNo");
 		Assert.False(QuitConfirm.Showing);
-		Run("key Escape", "click quitYes");
+		Run("click options", "frames 80", "slider music 0.3", "click back", "frames 80", "key Escape", "click quitYes");
 		Assert.True(Engine.quit);
 		Scenes.Start(prefs);
-		Run("frames 100", "click quit");
+		Assert.Contains("slider music 0.3", Run("frames 100", "click options", "frames 80", "show"));
+		Run("click back", "frames 80", "click quit");
 		Assert.True(Engine.quit);
 	}
 

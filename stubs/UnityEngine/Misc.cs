@@ -78,6 +78,7 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			System.Console.WriteLine("quit");
+			PlayerPrefs.Save();//as Unity writes the prefs at quit
 			Engine.quit = true;
 		}
 
