@@ -197,10 +197,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Report(System.Exception e, string where)
+		private static void Report(System.Exception e, string where)
 		{
-			while(e is TargetInvocationException && e.InnerException != null)
-				e = e.InnerException;
 			System.Console.WriteLine(e.GetType().Name + " in " + where + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim());
 		}
 

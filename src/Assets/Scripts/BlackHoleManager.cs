@@ -14,7 +14,6 @@ public class BlackHoleManager : MonoBehaviour
 
 	public GravityEntity[] entities;
 	private bool[] playerInReach;
-	private Vector2 force;
 
 	void Awake()
 	{
@@ -37,7 +36,7 @@ public class BlackHoleManager : MonoBehaviour
 	//the pull of every entity, stronger the nearer
 	public Vector2 GetForceAtPoint(Vector2 point)
 	{
-		force = Vector2.zero;
+		Vector2 force = Vector2.zero;
 		for(int i = 0; i < entities.Length; i++)
 		{
 			Vector2 toCenter = (Vector2)entities[i].center.position - point;
