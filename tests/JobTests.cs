@@ -109,6 +109,12 @@ public class JobTests : Play
 		Run("click respawn", "frames 30");
 		Assert.Equal(new Vector3(-25, -8.5f), Player.transform.position);
 		Assert.Equal(Vector2.zero, Player.rigidbody2D.velocity);
+		//a death cut short by leaving the level does not spare the player next time
+		Launch(80, 0, 12);
+		Run("click pause", "click pauseMainMenu");
+		Level1();
+		Launch(80, 0, 45);
+		Assert.Equal(new Vector3(-25, -8.5f), Player.transform.position);
 	}
 
 	[Fact]
@@ -334,9 +340,11 @@ public class JobTests : Play
 		Run("frames 5");
 		Assert.NotEqual(pulse, Find<tk2dSprite>("pulse").color.a);
 		EndLevelInfo info = EndLevelWindow.manager.GetComponentInChildren<EndLevelInfo>();
+		info.SetUp(5);
 		info.SetUp(-125);
 		DigitNumber digits = info.numberClass;
 		Assert.Equal("minus 1 2 5", string.Join(" ", new[] { digits.signDigit, digits.hundredsDigit, digits.zecimalDigit, digits.unitDigit }.Select(d => d.spriteName)));
+		Assert.True(digits.hundredsDigit.enabled && digits.zecimalDigit.enabled);
 		Assert.False(digits.thousandsDigit.enabled);
 		Assert.Equal(new Vector3(15, 80), info.transform.localPosition);
 		FrameCounter counter = Player.AddComponent<FrameCounter>();

@@ -101,8 +101,11 @@ public class RuleTests : Play
 		Portal exit = entry.pair;
 		Assert.Equal(exit.centerBack.position, entry.GetTeleportPoint(new Vector3(-8.5f, -7.5f), new Vector3(10, 0)));
 		Assert.Equal(new Vector3(0, -10), entry.AdjustVelocity(new Vector3(-8.5f, -7.5f), new Vector3(10, 0)));
-		Assert.Equal(entry.centerFront.position, exit.GetTeleportPoint(new Vector3(15.5f, 2), new Vector3(-10, 0)));
-		Assert.Equal(new Vector3(0, 10), exit.AdjustVelocity(new Vector3(15.5f, 2), new Vector3(-10, 0)));
+		Assert.Equal(exit.centerFront.position, entry.GetTeleportPoint(new Vector3(-7.5f, -7.5f), new Vector3(-5, 0)));
+		Assert.Equal(entry.centerBack.position, exit.GetTeleportPoint(new Vector3(15, 1.5f), new Vector3(0, 10)));
+		Vector3 back = exit.AdjustVelocity(new Vector3(15, 1.5f), new Vector3(0, 10));
+		Assert.Equal(-10, back.x, 3);
+		Assert.Equal(0, back.y, 3);
 		Player.transform.position = new Vector3(-10, -7.5f);
 		Player.rigidbody2D.velocity = new Vector2(80, 0);
 		Run("frames 11");

@@ -90,6 +90,7 @@ public class DigitNumber {
 		}
 		else{
 			if(zecimalDigit){
+				zecimalDigit.enabled=true;
 				zecimalDigit.spriteName=(number%10).ToString();
 			}
 		}
@@ -118,6 +119,7 @@ public class DigitNumber {
 		}
 		else{
 			if(hundredsDigit){
+				hundredsDigit.enabled=true;
 				hundredsDigit.spriteName=(number%10).ToString();
 			}
 		}
@@ -142,6 +144,7 @@ public class DigitNumber {
 		}
 		else{
 			if(thousandsDigit){
+				thousandsDigit.enabled=true;
 				thousandsDigit.spriteName=(number%10).ToString();
 			}
 		}

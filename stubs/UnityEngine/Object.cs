@@ -247,5 +247,8 @@ namespace UnityEngine
 			Vector3 p = Turn((parent != null ? parent.InverseTransformPoint(point) : point) - localPosition, -localAngle);
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
+
+		//a world direction in local axes: the turn only, no position or scale
+		public Vector3 InverseTransformDirection(Vector3 direction) { return Turn(direction, -angle); }
 	}
 }

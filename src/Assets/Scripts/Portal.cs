@@ -107,7 +107,7 @@ public class Portal : MonoBehaviour {
 		pairAngle = (pair.transform.eulerAngles.z)-(transform.eulerAngles.z);
 		pairAngle *= Mathf.Deg2Rad;
 		
-		if(transform.InverseTransformPoint(velocity).x < 0){
+		if(transform.InverseTransformDirection(velocity).x < 0){
 			return pair.FrontPoint;
 		}
 		else{
@@ -119,7 +119,7 @@ public class Portal : MonoBehaviour {
 		pairAngle += 3.1415927f;
 		pair.RotateVelocity = false;
 		Vector3 temp = velocity;
-		if(transform.InverseTransformPoint(velocity * Time.fixedDeltaTime).x > 0){
+		if(transform.InverseTransformDirection(velocity * Time.fixedDeltaTime).x > 0){
 			if(applyReflect == false){ 
 				float angle = Vector3.Angle(velocity, RotateVector(Vector2.right, pairAngle));
 				if(angle > 90)
@@ -133,7 +133,7 @@ public class Portal : MonoBehaviour {
 				Debug.LogWarning("Warning: Case not treated");
 			}
 		}
-		if(transform.InverseTransformPoint(velocity * Time.fixedDeltaTime).x < 0){
+		if(transform.InverseTransformDirection(velocity * Time.fixedDeltaTime).x < 0){
 			if(applyReflect == false){ 
 				float angle = Vector3.Angle(velocity, RotateVector(Vector2.right, transform.eulerAngles.z*3.1415927f/180));
 				if(angle > 90)

@@ -46,4 +46,8 @@ public class SpikeTrap : MonoBehaviour {
 		deathObj.SetActive(false);
 		one = false;
 	}
+
+	void OnDisable(){                                          // A death cut short leaves no trap waiting on it
+		one = false;
+	}
 }
