@@ -118,7 +118,7 @@ public class RuleTests : Play
 		Level1();
 		Vector2[] from = { new Vector2(-30.5f, 0), new Vector2(30.5f, 0), new Vector2(0, 10.5f), new Vector2(0, 10.5f) };
 		Vector2[] going = { new Vector2(-5, 3), new Vector2(5, 3), new Vector2(2, 4), new Vector2(2, -4) };
-		Vector2[] turned = { new Vector2(5, -3), new Vector2(-5, -3), new Vector2(2, -4), new Vector2(2, -4) };
+		Vector2[] turned = { new Vector2(5, 3), new Vector2(-5, 3), new Vector2(2, -4), new Vector2(2, -4) };
 		for(int i = 0; i < from.Length; i++)
 		{
 			Player.transform.position = from[i];

@@ -155,11 +155,12 @@ public class CameraController : MonoBehaviour {
 		//define cam pos
 		camPos.x=leftEdge.position.x-anchor.position.x;
 				
-				while(mTrans.localPosition.x>camPos.x)
+				while(mTrans.localPosition.x>camPos.x+.01f)
 				{
 						mTrans.localPosition=Vector3.Lerp(mTrans.localPosition,camPos,.075f);
 						yield return new WaitForEndOfFrame();
 				}
+		mTrans.localPosition=camPos;
 		
 		//define that we are done lerping
 		lerpLeft=false;
@@ -177,11 +178,12 @@ public class CameraController : MonoBehaviour {
 		//define cam pos
 		camPos.x=rightEdge.position.x+anchor.position.x;
 		
-		while(mTrans.localPosition.x<camPos.x)
+		while(mTrans.localPosition.x<camPos.x-.01f)
 		{
 			mTrans.localPosition=Vector3.Lerp(mTrans.localPosition,camPos,.075f);
 			yield return new WaitForEndOfFrame();
 		}
+		mTrans.localPosition=camPos;
 		
 		//define that we are done lerping
 		lerpRight=false;

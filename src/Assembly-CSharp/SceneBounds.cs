@@ -57,7 +57,8 @@ public class SceneBounds : MonoBehaviour
 		{
 			if(player.rigidbody2D.velocity.x<0)
 			{
-				newVelocity=-player.rigidbody2D.velocity;
+				newVelocity.x=-player.rigidbody2D.velocity.x;
+				newVelocity.y=player.rigidbody2D.velocity.y;
 				
 				player.rigidbody2D.velocity=newVelocity;
 			}
@@ -71,7 +72,8 @@ public class SceneBounds : MonoBehaviour
 		{
 			if(player.rigidbody2D.velocity.x>0)
 			{
-				newVelocity=-player.rigidbody2D.velocity;
+				newVelocity.x=-player.rigidbody2D.velocity.x;
+				newVelocity.y=player.rigidbody2D.velocity.y;
 				
 				player.rigidbody2D.velocity=newVelocity;
 			}

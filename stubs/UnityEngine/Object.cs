@@ -213,6 +213,7 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
+		public Transform Find(string name) { return children.Find(c => c.name == name); }
 
 		public Vector3 position
 		{

@@ -47,7 +47,7 @@ public class PhysicsNormal : MonoBehaviour {
 		{
 			if(array[i].collider.gameObject == to.gameObject)
 			{
-				return lastContactPoint;
+				return array[i].point;
 			}
 		}
 

@@ -52,6 +52,7 @@ public class HighScore : MonoBehaviour {
 					instance.transform.parent = container;
 					instance.transform.localScale = Vector3.one;
 					singleLevel = instance.GetComponent<SingleLevel> ();
+					levels.Add (singleLevel);
 			}
 				singleLevel.name = "level_" + (j + 1);
 				levelId = j+1;
@@ -61,7 +62,6 @@ public class HighScore : MonoBehaviour {
 				oStr = PlayerPrefs.GetInt (levelKey + "_optimal_strokes", 0);
 			    tStarBonus = PlayerPrefs.GetInt(levelKey + "_time_stars_bonus", 0);
 				singleLevel.SetData (levelId, oStr, cStr, tStarBonus);
-				levels.Add (singleLevel);
 				Arrange (singleLevel, j);
 			}
 
@@ -101,7 +101,7 @@ public class HighScore : MonoBehaviour {
 		level.transform.localPosition =  mPos;
 
 
-		if (line > 0 && line < 13 && col == 1) {
+		if (line > 0 && line < 13 && col == 1 && container.Find("snapPoint_" + line) == null) {
 			Transform snappPoint = new GameObject().transform;
 			snappPoint.parent = container;
 			snappPoint.name = "snapPoint_" + line;

@@ -61,6 +61,7 @@ public class SingleLevel : MonoBehaviour
 						this.stars [1].transform.localPosition = locations [1];
 						this.stars [2].transform.localPosition = locations [2];
 				} else {
+						this.stars [3].enabled = true;
 						this.stars [0].transform.localPosition = locations [3];
 						this.stars [1].transform.localPosition = locations [4];
 						this.stars [2].transform.localPosition = locations [5];

@@ -169,7 +169,7 @@ public class StarManager : MonoBehaviour {
 			StartCoroutine(Reposition());
 		while(duration > 0){
 			thisSprite.transform.localScale = Vector3.one * (1f + (1 * duration / shrinkDuration ));
-			thisSprite.alpha =  1f - duration - shrinkDuration;
+			thisSprite.alpha =  1f - duration / shrinkDuration;
 			duration -= Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}

@@ -30,6 +30,7 @@ public class TrailPoint : MonoBehaviour {
     static void RunUpdate(){
         updateCalled = true;
         if(!TimeManager.manager.GamePaused){
+            points.RemoveAll(p => p == null);
             for(int i = 0; i < points.Count; i++){
                  if(points[i] != null){
                     if(points[i].currentTime > 0){
