@@ -30,7 +30,6 @@ public class TrailPoint : MonoBehaviour {
     static void RunUpdate(){
         updateCalled = true;
         if(!TimeManager.manager.GamePaused){
-            points.RemoveAll(p => p == null);
             for(int i = 0; i < points.Count; i++){
                  if(points[i] != null){
                     if(points[i].currentTime > 0){
@@ -44,6 +43,9 @@ public class TrailPoint : MonoBehaviour {
                         points.Remove(points[i]);
                         i--;
                     }
+                }else{
+                    points.RemoveAt(i);
+                    i--;
                 }
             }
         }
