@@ -58,12 +58,12 @@ public class ForceManager : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D obj)
 	{
-		if(obj.gameObject.CompareTag("ZeroGravityZone"))
+		if(obj.gameObject.CompareTag(Tags.ZeroGravityZone))
 		{
 			applyGravity = false;
 		}
 
-		if(obj.gameObject.CompareTag("Portal"))
+		if(obj.gameObject.CompareTag(Tags.Portal))
 		{
 			lastPortalTouch = 1;
 		}
@@ -71,7 +71,7 @@ public class ForceManager : MonoBehaviour {
 
 	void OnTriggerExit2D(Collider2D obj)
 	{
-		if(obj.gameObject.CompareTag("ZeroGravityZone"))
+		if(obj.gameObject.CompareTag(Tags.ZeroGravityZone))
 		{
 			applyGravity = true;
 		}
@@ -79,7 +79,7 @@ public class ForceManager : MonoBehaviour {
 
 	void OnTriggerStay2D(Collider2D obj)
 	{
-		if(obj.gameObject.CompareTag("ZeroGravityZone"))
+		if(obj.gameObject.CompareTag(Tags.ZeroGravityZone))
 		{
 			applyGravity = false;
 		}

@@ -62,11 +62,11 @@ public class PathPrediction : MonoBehaviour
 		wallsHitThisFrame = new List<Collider2D>();
 
 		mappedFunctions = new Dictionary<string, EncounterEvent>();
-		mappedFunctions.Add("GroundCollision", CaseWall);
-		mappedFunctions.Add("WallCollision", CaseWall);
-		mappedFunctions.Add("Portal", CasePortal);
-		mappedFunctions.Add("Spike", CaseSpike);
-		mappedFunctions.Add("ZeroGravityZone", CaseZeroGravity);
+		mappedFunctions.Add(Tags.GroundCollision, CaseWall);
+		mappedFunctions.Add(Tags.WallCollision, CaseWall);
+		mappedFunctions.Add(Tags.Portal, CasePortal);
+		mappedFunctions.Add(Tags.Spike, CaseSpike);
+		mappedFunctions.Add(Tags.ZeroGravityZone, CaseZeroGravity);
 	}
 	
 	public void PredictPath(Vector3 from, float mass, Vector2 initialVelocity, Vector2 maxVelocity, float dragAmount, float collisionRadius)
@@ -135,7 +135,7 @@ public class PathPrediction : MonoBehaviour
 		{
 			normal = PhysicsNormal.GetNormal(secondPoint, overlapObj[index].transform);
 			AddPoint(secondPoint);
-			if(overlapObj[index].CompareTag("GroundCollision"))
+			if(overlapObj[index].CompareTag(Tags.GroundCollision))
 			{
 				angle = Vector3.Angle(velocity, Vector3.right);
 				newVelocity = velocity;
@@ -189,8 +189,8 @@ public class PathPrediction : MonoBehaviour
 			{
 				if(overlapObj[i] != null)
 				{
-					if(overlapObj[i].CompareTag("WallCollision")
-						|| overlapObj[i].CompareTag("GroundCollision"))
+					if(overlapObj[i].CompareTag(Tags.WallCollision)
+						|| overlapObj[i].CompareTag(Tags.GroundCollision))
 					{
 						overlapObj[i] = null;
 					}
@@ -280,7 +280,7 @@ public class PathPrediction : MonoBehaviour
 		{
 			for(int i = 0; i < overlapObj.Length; i++)
 			{
-				if(overlapObj[i] && overlapObj[i].CompareTag("Portal"))
+				if(overlapObj[i] && overlapObj[i].CompareTag(Tags.Portal))
 				{
 					return true;
 				}
@@ -291,7 +291,7 @@ public class PathPrediction : MonoBehaviour
 
 		for(int i = 0; i < overlapObj.Length; i++)
 		{
-			if(overlapObj[i] == obj && overlapObj[i].CompareTag("Portal"))
+			if(overlapObj[i] == obj && overlapObj[i].CompareTag(Tags.Portal))
 			{
 				return true;
 			}

@@ -11,14 +11,14 @@ public class PersistentDataManager : MonoBehaviour {
 
     void Awake(){
         manager = this;
-        if(PlayerPrefs.GetString("_scene_data", "false").Equals("false")){ // Check if first Run
+        if(PlayerPrefs.GetString(PlayerPrefsTags.hasSceneData, "false").Equals("false")){ // Check if first Run
             CreateBasicInfo();
             PlayerPrefs.Save();
         }
     }
 
     void Start(){
-        levelUnlocked = PlayerPrefs.GetInt("level_unlocked", 1);
+        levelUnlocked = PlayerPrefs.GetInt(PlayerPrefsTags.levelUnlocked, 1);
         LoadSounds();
     }
 
@@ -37,11 +37,11 @@ public class PersistentDataManager : MonoBehaviour {
         currentLevelScore = new LevelScore(levelKey);
         loadedLevelScore = new LevelScore(levelKey);
         
-        currentLevelScore.levelOptimalStrokes = loadedLevelScore.levelOptimalStrokes = PlayerPrefs.GetInt(currentLevelScore.levelKey + "_optimal_strokes");
-        loadedLevelScore.levelCurrentStrokes = PlayerPrefs.GetInt(currentLevelScore.levelKey + "_current_strokes");
-        loadedLevelScore.levelOptimalTime = PlayerPrefs.GetFloat(currentLevelScore.levelKey + "_optimal_level_time");
-        loadedLevelScore.levelPenaltyTime = PlayerPrefs.GetFloat(currentLevelScore.levelKey + "_penalty_level_time");
-        levelUnlocked = PlayerPrefs.GetInt("level_unlocked", 1);
+        currentLevelScore.levelOptimalStrokes = loadedLevelScore.levelOptimalStrokes = PlayerPrefs.GetInt(currentLevelScore.levelKey + PlayerPrefsTags.optimalStrokesTag);
+        loadedLevelScore.levelCurrentStrokes = PlayerPrefs.GetInt(currentLevelScore.levelKey + PlayerPrefsTags.currentStrokesTag);
+        loadedLevelScore.levelOptimalTime = PlayerPrefs.GetFloat(currentLevelScore.levelKey + PlayerPrefsTags.optimalLevelTime);
+        loadedLevelScore.levelPenaltyTime = PlayerPrefs.GetFloat(currentLevelScore.levelKey + PlayerPrefsTags.penaltyLevelTime);
+        levelUnlocked = PlayerPrefs.GetInt(PlayerPrefsTags.levelUnlocked, 1);
         ShowCurrentLevelScore();
     }
 
@@ -61,23 +61,23 @@ public class PersistentDataManager : MonoBehaviour {
         
         currentLevelScore.levelTimeBonusStars = EndLevelWindow.manager.TimeStarsBonus;
 
-        PlayerPrefs.SetInt("level_unlocked", (id > levelUnlocked) ? id : levelUnlocked);
-        PlayerPrefs.SetInt(currentLevelScore.levelKey + "_optimal_strokes", currentLevelScore.levelOptimalStrokes);
-        PlayerPrefs.SetInt(currentLevelScore.levelKey + "_current_strokes", currentLevelScore.levelCurrentStrokes);
-        PlayerPrefs.SetInt(currentLevelScore.levelKey + "_time_stars_bonus", currentLevelScore.levelTimeBonusStars);
+        PlayerPrefs.SetInt(PlayerPrefsTags.levelUnlocked, (id > levelUnlocked) ? id : levelUnlocked);
+        PlayerPrefs.SetInt(currentLevelScore.levelKey + PlayerPrefsTags.optimalStrokesTag, currentLevelScore.levelOptimalStrokes);
+        PlayerPrefs.SetInt(currentLevelScore.levelKey + PlayerPrefsTags.currentStrokesTag, currentLevelScore.levelCurrentStrokes);
+        PlayerPrefs.SetInt(currentLevelScore.levelKey + PlayerPrefsTags.timeStarBonus, currentLevelScore.levelTimeBonusStars);
         PlayerPrefs.Save();
     }
 
     void CreateBasicInfo(){
         LevelConfigList configList = (Resources.Load("levelOptimalStrokes") as GameObject).GetComponent<LevelConfigList>();
         for(int i = 0; i < configList.configList.Length; i++){
-            PlayerPrefs.SetInt("level_" + (i+1) + "_optimal_strokes", configList.configList[i].optimalHits);
-            PlayerPrefs.SetInt("level_" + (i+1) + "_current_strokes", 0);
-            PlayerPrefs.SetFloat("level_" + (i+1) + "_optimal_level_time", configList.configList[i].optimalTime);
-            PlayerPrefs.SetFloat("level_" + (i+1) + "_penalty_level_time", configList.configList[i].timePerStarPenalty);
+            PlayerPrefs.SetInt("level_" + (i+1) + PlayerPrefsTags.optimalStrokesTag, configList.configList[i].optimalHits);
+            PlayerPrefs.SetInt("level_" + (i+1) + PlayerPrefsTags.currentStrokesTag, 0);
+            PlayerPrefs.SetFloat("level_" + (i+1) + PlayerPrefsTags.optimalLevelTime, configList.configList[i].optimalTime);
+            PlayerPrefs.SetFloat("level_" + (i+1) + PlayerPrefsTags.penaltyLevelTime, configList.configList[i].timePerStarPenalty);
         }
-        PlayerPrefs.SetString("_scene_data", "true");
-        PlayerPrefs.SetInt("level_unlocked", 1);
+        PlayerPrefs.SetString(PlayerPrefsTags.hasSceneData, "true");
+        PlayerPrefs.SetInt(PlayerPrefsTags.levelUnlocked, 1);
     }
 
     public void ResetStrokes(){
@@ -95,7 +95,7 @@ public class PersistentDataManager : MonoBehaviour {
      	public void ConfirmReset() {
      		PlayerPrefs.DeleteAll();
      		CreateBasicInfo();
-     		PlayerPrefs.SetInt("level_unlocked", 1);
+     		PlayerPrefs.SetInt(PlayerPrefsTags.levelUnlocked, 1);
      		levelUnlocked = 1;
      		SaveSounds();
      		PlayerPrefs.Save();
@@ -113,13 +113,13 @@ public class PersistentDataManager : MonoBehaviour {
     }
 
     public void SaveSounds(){
-        PlayerPrefs.SetFloat("music_volume", SoundManager.manager.musicVolume);
-        PlayerPrefs.SetFloat("fx_volume", SoundManager.manager.fxVolume);
+        PlayerPrefs.SetFloat(PlayerPrefsTags.musicVolume, SoundManager.manager.musicVolume);
+        PlayerPrefs.SetFloat(PlayerPrefsTags.fxVolume, SoundManager.manager.fxVolume);
     }
 
     public void LoadSounds(){
-        SoundManager.manager.musicVolume = PlayerPrefs.GetFloat("music_volume", 0.5f);
-        SoundManager.manager.fxVolume = PlayerPrefs.GetFloat("fx_volume", 0.5f);
+        SoundManager.manager.musicVolume = PlayerPrefs.GetFloat(PlayerPrefsTags.musicVolume, 0.5f);
+        SoundManager.manager.fxVolume = PlayerPrefs.GetFloat(PlayerPrefsTags.fxVolume, 0.5f);
         SoundManager.manager.UpdatePlayingSounds();
         OptionManager.manager.SetMusicVolume(SoundManager.manager.musicVolume);
         OptionManager.manager.SetFxVolume(SoundManager.manager.fxVolume);

@@ -64,7 +64,7 @@ public class Portal : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D obj){                      // Move to other portal
-		if(obj.gameObject.CompareTag("Player") &&  ready){                  // Ignore if not ready
+		if(obj.gameObject.CompareTag(Tags.Player) &&  ready){                  // Ignore if not ready
 			pair.ready = false;
 			pair.player = obj.transform;
 			Vector2 pos = obj.transform.position;

@@ -9,7 +9,7 @@ public class SpikeTrap : MonoBehaviour {
 	GameObject deathObj;
 
 	void OnTriggerEnter2D(Collider2D obj){
-		if(obj.gameObject.CompareTag("Player")){
+		if(obj.gameObject.CompareTag(Tags.Player)){
 			SoundManager.manager.PlaySound(AudioEvent.Spike);
 			obj.GetComponent<TrailMaker>().NewDummyPosition();
 			if(animationObj)

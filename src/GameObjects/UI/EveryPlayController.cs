@@ -19,7 +19,7 @@ public class EveryPlayController : MonoBehaviour {
 	
 	void Awake(){
 		manager = this;
-		RecordingEnabled = PlayerPrefs.GetInt ("record_pref", 0).Equals (1);
+		RecordingEnabled = PlayerPrefs.GetInt (PlayerPrefsTags.recordKey, 0).Equals (1);
 	}
 	
 	void Start () {

@@ -58,9 +58,9 @@ public class HighScore : MonoBehaviour {
 				levelId = j+1;
 				levelKey = "level_" + levelId;
 				
-				cStr = PlayerPrefs.GetInt (levelKey + "_current_strokes", 0);
-				oStr = PlayerPrefs.GetInt (levelKey + "_optimal_strokes", 0);
-			    tStarBonus = PlayerPrefs.GetInt(levelKey + "_time_stars_bonus", 0);
+				cStr = PlayerPrefs.GetInt (levelKey + PlayerPrefsTags.currentStrokesTag, 0);
+				oStr = PlayerPrefs.GetInt (levelKey + PlayerPrefsTags.optimalStrokesTag, 0);
+			    tStarBonus = PlayerPrefs.GetInt(levelKey + PlayerPrefsTags.timeStarBonus, 0);
 				singleLevel.SetData (levelId, oStr, cStr, tStarBonus);
 				Arrange (singleLevel, j);
 			}

@@ -65,7 +65,7 @@ public class OptionManager : MonoBehaviour
 	}
 
 	public void OnToogleAccept(){
-		PlayerPrefs.SetInt ("record_pref", EveryPlayController.manager.RecordingEnabled? 1: 0);
+		PlayerPrefs.SetInt (PlayerPrefsTags.recordKey, EveryPlayController.manager.RecordingEnabled? 1: 0);
 		PlayerPrefs.Save ();
 		EveryPlayController.manager.OnToogle ();
 	}

@@ -44,7 +44,7 @@ public class LevelFinish : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D obj){
-		if(levelComplete && !triggeredEndObj &&	obj.gameObject.CompareTag("Player")){
+		if(levelComplete && !triggeredEndObj &&	obj.gameObject.CompareTag(Tags.Player)){
 			speed = obj.rigidbody2D.velocity.magnitude;
 			triggeredEndObj = true;
 			SoundManager.manager.PlaySound(AudioEvent.EndPortalEnter);
