@@ -96,7 +96,7 @@ public class SoundManager : MonoBehaviour {
 		source.transform.parent=transform;
 		
 		//add source to it
-		backgroundSource=source.AddComponent<AudioSource>() as AudioSource;
+		backgroundSource=source.AddComponent<AudioSource>();
 		
 		//set up song and loop it
 		backgroundSource.clip=backgroundMusic;
@@ -325,7 +325,7 @@ public class SoundManager : MonoBehaviour {
 		else {
 			source=new GameObject(iName);
 			source.transform.parent=transform;
-			AudioSource audioInst=source.AddComponent<AudioSource>() as AudioSource;
+			AudioSource audioInst=source.AddComponent<AudioSource>();
 			audioInst.enabled=true;
 			return audioInst;
 		}

@@ -259,7 +259,7 @@ public class PathPrediction : MonoBehaviour
 			{
 				rendererList[i].SetPosition(j, cPoints[i][j]);
 			}
-			nextWidth = Mathf.Lerp(currentWidth, minWidth, (float)cPoints[i].Count / (float)pointsCount);
+			nextWidth = Mathf.Lerp(currentWidth, minWidth, (float)cPoints[i].Count / pointsCount);
 			rendererList[i].SetWidth(currentWidth, nextWidth);
 			currentWidth = nextWidth;
 		}

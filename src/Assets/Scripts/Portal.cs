@@ -116,7 +116,7 @@ public class Portal : MonoBehaviour {
 	}
 
 	public Vector3 AdjustVelocity(Vector3 position, Vector3 velocity){      // Adjust the player's momentum after teleporting
-		pairAngle += 3.1415927f;
+		pairAngle += Mathf.PI;
 		pair.RotateVelocity = false;
 		Vector3 temp = velocity;
 		if(transform.InverseTransformDirection(velocity * Time.fixedDeltaTime).x > 0){
@@ -128,21 +128,21 @@ public class Portal : MonoBehaviour {
 					temp = RotateVector(velocity, pairAngle);
 			}
 			else{ 
-				pairAngle += 3.1415927f;
+				pairAngle += Mathf.PI;
 				temp = RotateVector(Vector3.Reflect(velocity, normal), pairAngle); 
 				Debug.LogWarning("Warning: Case not treated");
 			}
 		}
 		if(transform.InverseTransformDirection(velocity * Time.fixedDeltaTime).x < 0){
 			if(applyReflect == false){ 
-				float angle = Vector3.Angle(velocity, RotateVector(Vector2.right, transform.eulerAngles.z*3.1415927f/180));
+				float angle = Vector3.Angle(velocity, RotateVector(Vector2.right, transform.eulerAngles.z*Mathf.PI/180));
 				if(angle > 90)
 					temp = RotateVector(velocity, pairAngle);
 				else
-					temp = RotateVector(velocity, (angle-180)*3.1415927f/180);
+					temp = RotateVector(velocity, (angle-180)*Mathf.PI/180);
 			}
 			else{
-				pairAngle += 3.1415927f;
+				pairAngle += Mathf.PI;
 				temp = RotateVector(Vector3.Reflect(velocity, normal), pairAngle); 
 
 				Debug.LogWarning("Warning: Case not treated");

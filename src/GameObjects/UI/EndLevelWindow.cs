@@ -102,7 +102,7 @@ public class EndLevelWindow : MonoBehaviour {
 	}
 
 	public void LoadNextLevel(){
-		StartCoroutine( BeginLoadNextLevel() );;
+		StartCoroutine( BeginLoadNextLevel() );
 	}
 
 	private IEnumerator BeginLoadNextLevel(){

@@ -32,7 +32,7 @@ public class EveryPlayTooglePopup : MonoBehaviour {
 
     public void SetStateToShow() {
         gameObject.SetActive(true);
-        position.x = currentXValue = -65f;
+        position.x = currentXValue = xShownValue;
         mTrans.localPosition = position;
     }
 

@@ -7,7 +7,6 @@ public class FrameCounter : MonoBehaviour {
 	float fps_now;
 	float last_frame;
 	float reset;
-	float shownFps;
 
 	void Start () {
 		Debug.Log("remember to remove this script/label");
@@ -15,8 +14,7 @@ public class FrameCounter : MonoBehaviour {
 	
 	void Update () {
 		fps_now = 1.0f / (Time.timeSinceLevelLoad - last_frame);
-        shownFps = fps_now;
-        fps.text = shownFps.ToString("F0")+" fps";  
+        fps.text = fps_now.ToString("F0")+" fps";  
         last_frame = Time.timeSinceLevelLoad;   
 	}
 }
