@@ -17,18 +17,18 @@ public class ConfirmationPanel : MonoBehaviour {
 	//enable all childs
 	public void Show()
 	{
-		for (int ia=0; ia < transform.childCount; ia++) 
+		for (int i=0; i < transform.childCount; i++) 
 		{
-			transform.GetChild(ia).gameObject.SetActive(true);
+			transform.GetChild(i).gameObject.SetActive(true);
 		}
 	}
 
 	//disable all childs
 	public void Hide()
 	{
-		for (int ia=0; ia < transform.childCount; ia++) 
+		for (int i=0; i < transform.childCount; i++) 
 		{
-			transform.GetChild(ia).gameObject.SetActive(false);
+			transform.GetChild(i).gameObject.SetActive(false);
 		}
 	}
 }

@@ -24,9 +24,9 @@ public class QuitConfirm : MonoBehaviour {
 	//hide panel
 	public static void Hide()
 	{
-		for (int ia=0; ia < manager.mTrans.childCount; ia++) 
+		for (int i=0; i < manager.mTrans.childCount; i++) 
 		{
-			manager.mTrans.GetChild(ia).gameObject.SetActive(false);
+			manager.mTrans.GetChild(i).gameObject.SetActive(false);
 		}
 
 		//disable colider
@@ -37,9 +37,9 @@ public class QuitConfirm : MonoBehaviour {
 	//show panel
 	public static void Show()
 	{
-		for (int ia=0; ia < manager.mTrans.childCount; ia++) 
+		for (int i=0; i < manager.mTrans.childCount; i++) 
 		{
-			manager.mTrans.GetChild(ia).gameObject.SetActive(true);
+			manager.mTrans.GetChild(i).gameObject.SetActive(true);
 		}
 
 		//enable colider

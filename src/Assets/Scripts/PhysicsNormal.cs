@@ -2,24 +2,24 @@ using UnityEngine;
 
 public class PhysicsNormal : MonoBehaviour {
 	
-	private static RaycastHit2D[] array;
+	private static RaycastHit2D[] hits;
 	public static Vector3 lastContactPoint;
 	public static Vector3 lastNormal;
 
 	private static Vector2 pointTo;
 	public static Vector2 GetNormal(Vector2 from, Transform to)
 	{
-		if(array == null)
-			array = new RaycastHit2D[10];
+		if(hits == null)
+			hits = new RaycastHit2D[10];
 
-		int found = Physics2D.LinecastNonAlloc(from, to.position, array);
+		int found = Physics2D.LinecastNonAlloc(from, to.position, hits);
 		for(int i = 0; i < found; i++)
 		{
-			if(array[i].collider.gameObject == to.gameObject)
+			if(hits[i].collider.gameObject == to.gameObject)
 			{
-				lastContactPoint = array[i].point;
-				lastNormal = array[i].normal;
-				return array[i].normal;
+				lastContactPoint = hits[i].point;
+				lastNormal = hits[i].normal;
+				return hits[i].normal;
 			}
 		}
 
@@ -28,8 +28,8 @@ public class PhysicsNormal : MonoBehaviour {
 
 	public static Vector2 GetContactPointBasedOnNormal(Vector2 from, Transform to, Vector2 normalVal)
 	{
-		if(array == null)
-			array = new RaycastHit2D[10];
+		if(hits == null)
+			hits = new RaycastHit2D[10];
 
 		if(normalVal.x == 0)
 		{
@@ -42,12 +42,12 @@ public class PhysicsNormal : MonoBehaviour {
 			pointTo.y = from.y;
 		}
 
-		int found = Physics2D.LinecastNonAlloc(from, pointTo, array);
+		int found = Physics2D.LinecastNonAlloc(from, pointTo, hits);
 		for(int i = 0; i < found; i++)
 		{
-			if(array[i].collider.gameObject == to.gameObject)
+			if(hits[i].collider.gameObject == to.gameObject)
 			{
-				return array[i].point;
+				return hits[i].point;
 			}
 		}
 

@@ -45,10 +45,10 @@ public class Portal : MonoBehaviour {
 	}
 
 	void Start(){                                               // Get the max distance between points
-		PolygonCollider2D pC = (PolygonCollider2D)collider2D;
-		for(int i = 0; i < pC.points.Length-1; i++){
-			for(int j = i; j < pC.points.Length; j++){ 
-				cDist = Vector2.Distance(pC.points[i], pC.points[j]);
+		PolygonCollider2D polygon = (PolygonCollider2D)collider2D;
+		for(int i = 0; i < polygon.points.Length-1; i++){
+			for(int j = i; j < polygon.points.Length; j++){ 
+				cDist = Vector2.Distance(polygon.points[i], polygon.points[j]);
 				if(cDist > maxDistance){maxDistance = cDist;}
 			}
 		}

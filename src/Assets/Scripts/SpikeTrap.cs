@@ -3,7 +3,7 @@ using System.Collections;
 
 public class SpikeTrap : MonoBehaviour {
 
-	static bool one = false;
+	static bool dying = false;
 	public GameObject animationObj;
 
 	GameObject deathObj;
@@ -20,8 +20,8 @@ public class SpikeTrap : MonoBehaviour {
 	}
 
 	IEnumerator DeathAnimation(Transform player){
-		if(one == true) yield break;
-		else one = true;
+		if(dying == true) yield break;
+		else dying = true;
 		if(!deathObj)
 			deathObj = Instantiate(animationObj) as GameObject;
 		deathObj.SetActive(true);
@@ -44,10 +44,10 @@ public class SpikeTrap : MonoBehaviour {
 		PlayerCreator.manager.ResetPlayer();
 		yield return new WaitForSeconds(0.05f);
 		deathObj.SetActive(false);
-		one = false;
+		dying = false;
 	}
 
 	void OnDisable(){                                          // A death cut short leaves no trap waiting on it
-		one = false;
+		dying = false;
 	}
 }

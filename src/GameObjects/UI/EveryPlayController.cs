@@ -25,7 +25,7 @@ public class EveryPlayController : MonoBehaviour {
 	void Start () {
 		HideController ();
 		Everyplay.UploadDidStart += UploadStarted;
-		Everyplay.UploadDidProgress += UploadProgres;
+		Everyplay.UploadDidProgress += UploadProgress;
 		Everyplay.UploadDidComplete += UploadComplete;
 		Everyplay.RecordingStarted += RecordingStarted;
 		Everyplay.RecordingStopped += RecordingStopped;
@@ -35,7 +35,7 @@ public class EveryPlayController : MonoBehaviour {
 
 	void OnDestroy(){
 		Everyplay.UploadDidStart -= UploadStarted;
-		Everyplay.UploadDidProgress -= UploadProgres;
+		Everyplay.UploadDidProgress -= UploadProgress;
 		Everyplay.UploadDidComplete -= UploadComplete;
 		Everyplay.RecordingStarted -= RecordingStarted;
 		Everyplay.RecordingStopped -= RecordingStopped;
@@ -54,7 +54,7 @@ public class EveryPlayController : MonoBehaviour {
 		
 	}
 	
-	void UploadProgres(int video, float preogres){
+	void UploadProgress(int video, float progress){
 		
 	}
 	

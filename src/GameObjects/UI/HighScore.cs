@@ -15,9 +15,9 @@ public class HighScore : MonoBehaviour {
 
 	private GameObject instance;
 	private int levelId;
-	private int cStr;
-	private int oStr;
-    private int tStarBonus;
+	private int currentStrokes;
+	private int optimalStrokes;
+    private int timeStarBonus;
 	private string levelKey;
 	private Vector3 mPos ;
 
@@ -58,10 +58,10 @@ public class HighScore : MonoBehaviour {
 				levelId = j+1;
 				levelKey = "level_" + levelId;
 				
-				cStr = PlayerPrefs.GetInt (levelKey + PlayerPrefsTags.currentStrokesTag, 0);
-				oStr = PlayerPrefs.GetInt (levelKey + PlayerPrefsTags.optimalStrokesTag, 0);
-			    tStarBonus = PlayerPrefs.GetInt(levelKey + PlayerPrefsTags.timeStarBonus, 0);
-				singleLevel.SetData (levelId, oStr, cStr, tStarBonus);
+				currentStrokes = PlayerPrefs.GetInt (levelKey + PlayerPrefsTags.currentStrokesTag, 0);
+				optimalStrokes = PlayerPrefs.GetInt (levelKey + PlayerPrefsTags.optimalStrokesTag, 0);
+			    timeStarBonus = PlayerPrefs.GetInt(levelKey + PlayerPrefsTags.timeStarBonus, 0);
+				singleLevel.SetData (levelId, optimalStrokes, currentStrokes, timeStarBonus);
 				Arrange (singleLevel, j);
 			}
 
@@ -102,12 +102,12 @@ public class HighScore : MonoBehaviour {
 
 
 		if (line > 0 && line < 13 && col == 1 && container.Find("snapPoint_" + line) == null) {
-			Transform snappPoint = new GameObject().transform;
-			snappPoint.parent = container;
-			snappPoint.name = "snapPoint_" + line;
+			Transform snapPoint = new GameObject().transform;
+			snapPoint.parent = container;
+			snapPoint.name = "snapPoint_" + line;
 			mPos.x = -325f;
-			snappPoint.localPosition = mPos;
-			container.GetComponent<PageDrag>().snapPoints.Add( snappPoint );
+			snapPoint.localPosition = mPos;
+			container.GetComponent<PageDrag>().snapPoints.Add( snapPoint );
 		}
 	}
 

@@ -11,7 +11,6 @@ public class PageDrag : MonoBehaviour {
 	private Transform closestPoint;
 	private Transform min;
 	private Transform max;
-	private Transform cls;
 
 	private Vector3 position;
 	private Vector3 targetPos;
@@ -36,7 +35,7 @@ public class PageDrag : MonoBehaviour {
 	public void OnPress(bool press){
 		this.locked = press;
 		ClosestPointToBasePoint();
-		this.targetPos = this.mTrans.localPosition + baseSnapPoint.localPosition - mTrans.parent.InverseTransformPoint(cls.position);
+		this.targetPos = this.mTrans.localPosition + baseSnapPoint.localPosition - mTrans.parent.InverseTransformPoint(closestPoint.position);
 	}
 	
 	public void OnDrag(Vector2 delta){
@@ -100,7 +99,7 @@ public class PageDrag : MonoBehaviour {
 			mouseStart = Input.mousePosition;
 		}
 		
-		if( !cls ){
+		if( !closestPoint ){
 			return ;
 		}
 		
@@ -112,11 +111,11 @@ public class PageDrag : MonoBehaviour {
 	}
 
 	private void ClosestPointToBasePoint(){
-		this.cls = this.snapPoints[0];
+		this.closestPoint = this.snapPoints[0];
 
 		for (int j = 1; j < snapPoints.Count; j++) {
-			if( Vector3.Distance(snapPoints[j].position, this.baseSnapPoint.position ) < Vector3.Distance(this.cls.position, this.baseSnapPoint.position ) ) {
-				this.cls = snapPoints[j];         
+			if( Vector3.Distance(snapPoints[j].position, this.baseSnapPoint.position ) < Vector3.Distance(this.closestPoint.position, this.baseSnapPoint.position ) ) {
+				this.closestPoint = snapPoints[j];         
 			}
 		}
 	}
@@ -130,7 +129,7 @@ public class PageDrag : MonoBehaviour {
 	}
 
 	private bool NotDrag() {
-		float tresh = (mouseStart - Input.mousePosition).magnitude;
-		return tresh < Screen.height* 0.025f;
+		float dragDistance = (mouseStart - Input.mousePosition).magnitude;
+		return dragDistance < Screen.height* 0.025f;
 	}
 }

@@ -53,9 +53,9 @@ public class LevelInfo : MonoBehaviour {
 	}
 
 	public void LoadFirstLevel(){
-		int lVL = PersistentDataManager.manager.LevelUnlocked;
-		if(lVL<=Application.levelCount-1){
-			LoadLevel("level_" + lVL, false);
+		int levelUnlocked = PersistentDataManager.manager.LevelUnlocked;
+		if(levelUnlocked<=Application.levelCount-1){
+			LoadLevel("level_" + levelUnlocked, false);
 		} else {
 			LoadLevel("level_" + (Application.levelCount-1), false);
 		}
